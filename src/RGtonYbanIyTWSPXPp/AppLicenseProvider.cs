@@ -1,4 +1,4 @@
-namespace RGtonYbanIyTWSPXPp {
+namespace Licensing {
     using System;
     using System.ComponentModel;
     using System.Reflection;
@@ -11,7 +11,6 @@ namespace RGtonYbanIyTWSPXPp {
     using Microsoft.Win32;
     using System.Runtime.CompilerServices;
 
-    [DesignTimeVisible(false)]
     internal partial class AppLicenseProvider : LicenseProvider {
         /// <summary>
         /// Builds a license key from the same pipeline as BuildHardwareKey, but seeded from a fixed
@@ -25,8 +24,8 @@ namespace RGtonYbanIyTWSPXPp {
             of2FlDAMZb = DE93mEyQO(of2FlDAMZb);
             byte[] b = Encoding.Unicode.GetBytes(of2FlDAMZb);
             of2FlDAMZb = "";
-            // Only the first 16 bytes of the UTF-16 encoding are used, which is 8 characters. The
-            // transformed string must be at least that long, or indexing b throws.
+            // Only the first 16 bytes of the UTF-16 encoding are used, which is 8 characters.
+            // DE93mEyQO always gives a longer text.
             for (int i = 0; i < 16; i++) of2FlDAMZb += b[i].ToString(StringDecoder.StringTable.Dfw70ymom(1066));
             of2FlDAMZb = StringDecoder.StringTable.Dfw70ymom(1074) + of2FlDAMZb + StringDecoder.StringTable.Dfw70ymom(1080);
             // The inserts run in ascending order on a string that grows with each one. Each index
@@ -87,6 +86,14 @@ namespace RGtonYbanIyTWSPXPp {
 
             }
 
+            return KeyHardwareValue();
+        }
+
+        /// <summary>
+        /// Turns the source value held in ZhVF9P1BiJ into the key, for BuildHardwareKey and
+        /// ComputeLicenseKey alike.
+        /// </summary>
+        private static string KeyHardwareValue() {
             ZhVF9P1BiJ = ZhVF9P1BiJ + StringDecoder.StringTable.Dfw70ymom(1110);
             // The prefix is applied only when non-empty, so an empty yn9FaMAWOe leaves the key
             // identical to the unprefixed form.
@@ -94,8 +101,8 @@ namespace RGtonYbanIyTWSPXPp {
             ZhVF9P1BiJ = DE93mEyQO(ZhVF9P1BiJ);
             byte[] keyBytes = Encoding.Unicode.GetBytes(ZhVF9P1BiJ);
             ZhVF9P1BiJ = "";
-            // Same 16-byte rule as BuildLicenseKey: the string must still hold at least 8 UTF-16
-            // characters at this point.
+            // Same 16-byte rule as BuildLicenseKey: DE93mEyQO's fixed-length text always holds more
+            // than 8 UTF-16 characters.
             for (int index = 0; index < 16; index++) ZhVF9P1BiJ += keyBytes[index].ToString(StringDecoder.StringTable.Dfw70ymom(1194));
             ZhVF9P1BiJ = StringDecoder.StringTable.Dfw70ymom(1202) + ZhVF9P1BiJ + StringDecoder.StringTable.Dfw70ymom(1208);
             ZhVF9P1BiJ = ZhVF9P1BiJ.Insert(9, StringDecoder.StringTable.Dfw70ymom(1214));
@@ -637,7 +644,7 @@ namespace RGtonYbanIyTWSPXPp {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object CreateCryptoStream(bool first, bool second, bool third, bool fourth, bool fifth, bool sixth) {
-            return xmwfpCRSF(first, second, third, fourth, fifth, sixth);
+            return ComputeLicenseKey(first, second, third, fourth, fifth, sixth);
         }
 
         /// <summary>
@@ -715,5 +722,99 @@ namespace RGtonYbanIyTWSPXPp {
         internal static object GetHostIdentity() {
             return UXKH2KLc5VcosmhwTy.HostIdentity.WRNhda9Zf();
         }
+
+        /// <summary>
+        /// The host's call: a licence is granted only while CheckLicenseState holds.
+        /// </summary>
+        public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions) {
+            if (CheckLicenseState()) return new KeyLicense(of2FlDAMZb);
+            if (allowExceptions) throw new LicenseException(type, instance);
+            return null;
+        }
+
+        /// <summary>
+        /// BuildLicenseKey refreshes ZhVF9P1BiJ with this machine's hardware key, so the licence
+        /// holds only when the licence key equals it.
+        /// </summary>
+        private static bool DmRX3WDPs() {
+            string licenseKey = BuildLicenseKey();
+            return licenseKey == ZhVF9P1BiJ;
+        }
+
+        /// <summary>
+        /// The one-way step of both key builders: the SHA-256 of the text as 64 hex digits.
+        /// </summary>
+        private static string DE93mEyQO(string text) {
+            return Convert.ToHexString(SHA256.HashData(Encoding.Unicode.GetBytes(text)));
+        }
+
+        /// <summary>
+        /// Keys the hardware values that the flags choose, joined in the order their getters stand
+        /// above, by the same steps as BuildHardwareKey.
+        /// </summary>
+        internal static string ComputeLicenseKey(bool first, bool second, bool third, bool fourth, bool fifth, bool sixth) {
+            ZhVF9P1BiJ = (first ? GetWmiSerialNumber() : "") + (second ? GetCompositeWmiId() : "") + (third ? GetMacAddress() : "")
+                + (fourth ? GetCompositeHardwareId() : "") + (fifth ? GetCachedWmiValue() : "") + (sixth ? GetStorageSerial() : "");
+            return KeyHardwareValue();
+        }
+
+        private sealed class KeyLicense : License {
+            private readonly string key;
+
+            internal KeyLicense(string key) {
+                this.key = key;
+            }
+
+            public override string LicenseKey {
+                get { return key; }
+            }
+
+            public override void Dispose() {
+            }
+        }
+
+        /// <summary>
+        /// The adapter list's inline address string (16 characters).
+        /// </summary>
+        internal struct LinkNode {
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)] public string Text;
+        }
+
+        private static string ZhVF9P1BiJ = "";
+        private static string of2FlDAMZb = "";
+        private static string yn9FaMAWOe = "";
+        private static bool ai;
+        private static string PoAFRxdw6p = "";
+        private static bool EnLFoYg9JG;
+        private static string pk2Fgtfcqv = "";
+        private static bool xLXFKlGyAw;
+        private static string jvRF0T23GX = "";
+        private static bool WEPFhqGa8C;
+        private static string soBF5Nh6MK = "";
+        private static bool aj;
+        private static string ZHwFsQGMag = "";
+        private static bool QEtFZo1xrs;
+        private static string BY4FQACS9W = "";
+        // GENERIC_READ and GENERIC_WRITE.
+        private const uint e0FFXgKMLR = 0x80000000;
+        private const uint dwjFehKPao = 0x40000000;
+
+        [DllImport("kernel32", EntryPoint = "CreateFileW", CharSet = CharSet.Unicode, SetLastError = true)]
+        private static extern uint ar(string fileName, uint access, uint share, IntPtr security, uint creation, uint flags, IntPtr template);
+
+        [DllImport("kernel32", EntryPoint = "GetFileSize", SetLastError = true)]
+        private static extern uint OYIuVKpvE(uint handle, IntPtr sizeHigh);
+
+        [DllImport("kernel32", EntryPoint = "ReadFile", SetLastError = true)]
+        private static extern bool OcZt7sVMm(uint handle, byte[] buffer, uint count, ref uint read, IntPtr overlapped);
+
+        [DllImport("kernel32", EntryPoint = "WriteFile", SetLastError = true)]
+        private static extern bool FTGaQfXm4(uint handle, byte[] buffer, uint count, ref uint written, IntPtr overlapped);
+
+        [DllImport("kernel32", EntryPoint = "CloseHandle", SetLastError = true)]
+        private static extern bool vlsI9y79N(uint handle);
+
+        [DllImport("iphlpapi", EntryPoint = "GetAdaptersInfo")]
+        private static extern int bhKPYa8LS(IntPtr adapterInfo, ref long size);
     }
 }
