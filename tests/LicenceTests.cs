@@ -18,12 +18,18 @@ namespace Licensing.Tests {
         private class Flagged {
         }
 
-        private static void AssertHardwareKeyShape(string key) {
-            Assert.StartsWith(StringTable.Dfw70ymom(1202), key);
-            Assert.EndsWith(StringTable.Dfw70ymom(1208), key);
+        /// <summary>
+        /// The key opens and closes with the table strings given, and the four inserts stand at
+        /// 9, 14, 19 and 24.
+        /// </summary>
+        private static void AssertKeyShape(string key, int prefix, int suffix, params int[] inserts) {
+            Assert.StartsWith(StringTable.Dfw70ymom(prefix), key);
+            Assert.EndsWith(StringTable.Dfw70ymom(suffix), key);
             int[] places = { 9, 14, 19, 24 };
-            int[] ids = { 1214, 1220, 1226, 1232 };
-            for (int i = 0; i < places.Length; i++) Assert.Equal(StringTable.Dfw70ymom(ids[i]), key.Substring(places[i], 4));
+            for (int i = 0; i < places.Length; i++) {
+                string insert = StringTable.Dfw70ymom(inserts[i]);
+                Assert.Equal(insert, key.Substring(places[i], insert.Length));
+            }
         }
 
         [Fact]
@@ -41,19 +47,15 @@ namespace Licensing.Tests {
         [Fact]
         public void KeysCarryTheirSeparatorsAndDiffer() {
             string hardwareKey = AppLicenseProvider.BuildHardwareKey();
-            AssertHardwareKeyShape(hardwareKey);
+            AssertKeyShape(hardwareKey, 1202, 1208, 1214, 1220, 1226, 1232);
             string licenseKey = AppLicenseProvider.BuildLicenseKey();
-            Assert.StartsWith(StringTable.Dfw70ymom(1074), licenseKey);
-            Assert.EndsWith(StringTable.Dfw70ymom(1080), licenseKey);
-            int[] places = { 9, 14, 19, 24 };
-            int[] ids = { 1086, 1092, 1098, 1104 };
-            for (int i = 0; i < places.Length; i++) Assert.Equal(StringTable.Dfw70ymom(ids[i]), licenseKey.Substring(places[i], 4));
+            AssertKeyShape(licenseKey, 1074, 1080, 1086, 1092, 1098, 1104);
             Assert.NotEqual(hardwareKey, licenseKey);
         }
 
         [Fact]
         public void CreateLicenseKeyHasTheHardwareKeyShape() {
-            AssertHardwareKeyShape(Utilities.MessageFactory.CreateLicenseKey(true, true, true, true, true, true));
+            AssertKeyShape(Utilities.MessageFactory.CreateLicenseKey(true, true, true, true, true, true), 1202, 1208, 1214, 1220, 1226, 1232);
         }
 
         [Fact]
