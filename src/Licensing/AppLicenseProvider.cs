@@ -720,7 +720,7 @@ namespace Licensing {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetHostIdentity() {
-            return UXKH2KLc5VcosmhwTy.HostIdentity.WRNhda9Zf();
+            return Host.HostIdentity.GetHostAssembly();
         }
 
         /// <summary>

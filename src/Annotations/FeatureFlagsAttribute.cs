@@ -1,6 +1,7 @@
-using System; using System.ComponentModel; using System.Runtime.InteropServices;
-namespace Licensing { [System.ComponentModel.DesignTimeVisible(false)]internal partial class AppLicenseProvider:LicenseProvider { internal struct FirmwareTableBuffer { public IntPtr Handle; public Int32 Attributes; [MarshalAs(UnmanagedType.ByValTStr, SizeConst=260)] public string Path; [MarshalAs(UnmanagedType.ByValTStr, SizeConst=132)] public string Description; public UInt32 Size; [MarshalAs(UnmanagedType.ByValArray, SizeConst=8)] public Byte[] Reserved; public Int32 Index; public UInt32 Offset; public UInt32 Length; public IntPtr Owner; public NativeLinkPair Previous; public NativeLinkPair Next; public NativeLinkPair Sibling; public bool IsActive; public NativeLinkPair Left; public NativeLinkPair Right; public Int32 Depth; public Int32 Rank; } internal struct NativeLinkPair { public IntPtr Token; public LinkNode Head; public LinkNode Tail; public Int32 Count; } } }
 namespace Annotations {
+    using System;
+    using System.Runtime.InteropServices;
+
 /// <summary>
 /// Each target may carry this attribute more than once, and derived types do not inherit it.
 /// Reflection builds a new instance on each read, and every construction calls
@@ -10,4 +11,3 @@ namespace Annotations {
 /// </summary>
 [ComVisible(true)][AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Enum | AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Event | AttributeTargets.Interface | AttributeTargets.Parameter | AttributeTargets.Delegate, AllowMultiple = true, Inherited = false )]
 internal sealed class FeatureFlagsAttribute : Attribute { bool enabled; bool strictMode; bool verbose; public bool IsEnabled(){return enabled;}public void SetEnabled(bool value){enabled = value;}public bool IsStrictMode(){return strictMode;}public void SetStrictMode(bool value){strictMode = value;}public bool IsVerbose(){return verbose;}public void SetVerbose(bool value){verbose = value;}public FeatureFlagsAttribute(){Host.AppInitializer.Initialize();enabled = true;strictMode = true;verbose = true;}} }
-namespace Utilities { internal class MessageFactory { public static string CreateLicenseKey(bool first,bool second,bool third,bool fourth,bool fifth,bool sixth) { return Licensing.AppLicenseProvider.ComputeLicenseKey(first,third,fourth,second,fifth,sixth); } public MessageFactory() { Host.AppInitializer.Initialize(); } } }

@@ -1,0 +1,1 @@
+namespace Utilities { internal class MessageFactory { public static string CreateLicenseKey(bool first,bool second,bool third,bool fourth,bool fifth,bool sixth) { return Licensing.AppLicenseProvider.ComputeLicenseKey(first,third,fourth,second,fifth,sixth); } public MessageFactory() { Host.AppInitializer.Initialize(); } } }
