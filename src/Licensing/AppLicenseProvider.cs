@@ -168,15 +168,15 @@ namespace Licensing {
         }
 
         private static string ReadNativeLicenseString(string devicePath, string licenseId) {
-            uint handle = ar(devicePath + StringDecoder.StringTable.Dfw70ymom(1248) + licenseId, e0FFXgKMLR, 1, IntPtr.Zero, 3, 0, IntPtr.Zero);
+            uint handle = CreateFile(devicePath + StringDecoder.StringTable.Dfw70ymom(1248) + licenseId, GenericRead, FileShare.Read, IntPtr.Zero, FileMode.Open, 0, IntPtr.Zero);
             // A handle equal to uint.MaxValue is treated as failure, and the exception carries the
             // device path.
             if (handle != uint.MaxValue) {
-                uint size = OYIuVKpvE(handle, IntPtr.Zero);
+                uint size = GetFileSize(handle, IntPtr.Zero);
                 byte[] buffer = new byte[size];
                 uint bytesRead = 0;
-                OcZt7sVMm(handle, buffer, size, ref bytesRead, IntPtr.Zero);
-                vlsI9y79N(handle);
+                ReadFile(handle, buffer, size, ref bytesRead, IntPtr.Zero);
+                CloseHandle(handle);
                 return System.Text.Encoding.ASCII.GetString(buffer, 0, buffer.Length);
             } else {
                 throw new Exception(devicePath);
@@ -186,11 +186,11 @@ namespace Licensing {
         private static uint ComputeNativeHash(string data, string devicePath, string hardwareId) {
             byte[] dataBytes = Encoding.ASCII.GetBytes(data);
             uint result = 0;
-            uint handle = ar(devicePath + StringDecoder.StringTable.Dfw70ymom(1254) + hardwareId, dwjFehKPao, 2, IntPtr.Zero, 2, 0, IntPtr.Zero);
-            bool success = FTGaQfXm4(handle, dataBytes, (uint)dataBytes.Length, ref result, IntPtr.Zero);
+            uint handle = CreateFile(devicePath + StringDecoder.StringTable.Dfw70ymom(1254) + hardwareId, GenericWrite, FileShare.Write, IntPtr.Zero, FileMode.Create, 0, IntPtr.Zero);
+            bool success = WriteFile(handle, dataBytes, (uint)dataBytes.Length, ref result, IntPtr.Zero);
             // The handle is closed before the success check, so it is released on both the success
             // and failure paths.
-            vlsI9y79N(handle);
+            CloseHandle(handle);
             if (!success) throw new Win32Exception(Marshal.GetLastWin32Error());
             return result;
         }
@@ -400,10 +400,10 @@ namespace Licensing {
                 // the size written back into size and the call is repeated once.
                 long size = Marshal.SizeOf(typeof(FirmwareTableBuffer));
                 IntPtr buffer = Marshal.AllocHGlobal(new IntPtr(size));
-                int status = bhKPYa8LS(buffer, ref size);
+                int status = GetAdaptersInfo(buffer, ref size);
                 if (status == 111) {
                     buffer = Marshal.ReAllocHGlobal(buffer, new IntPtr(size));
-                    status = bhKPYa8LS(buffer, ref size);
+                    status = GetAdaptersInfo(buffer, ref size);
                 }
                 if (status == 0) {
                     IntPtr current = buffer;
@@ -795,26 +795,25 @@ namespace Licensing {
         private static string ZHwFsQGMag = "";
         private static bool QEtFZo1xrs;
         private static string BY4FQACS9W = "";
-        // GENERIC_READ and GENERIC_WRITE.
-        private const uint e0FFXgKMLR = 0x80000000;
-        private const uint dwjFehKPao = 0x40000000;
+        private const uint GenericRead = 0x80000000;
+        private const uint GenericWrite = 0x40000000;
 
         [DllImport("kernel32", EntryPoint = "CreateFileW", CharSet = CharSet.Unicode, SetLastError = true)]
-        private static extern uint ar(string fileName, uint access, uint share, IntPtr security, uint creation, uint flags, IntPtr template);
+        private static extern uint CreateFile(string fileName, uint access, FileShare share, IntPtr security, FileMode creation, uint flags, IntPtr template);
 
-        [DllImport("kernel32", EntryPoint = "GetFileSize", SetLastError = true)]
-        private static extern uint OYIuVKpvE(uint handle, IntPtr sizeHigh);
+        [DllImport("kernel32", SetLastError = true)]
+        private static extern uint GetFileSize(uint handle, IntPtr sizeHigh);
 
-        [DllImport("kernel32", EntryPoint = "ReadFile", SetLastError = true)]
-        private static extern bool OcZt7sVMm(uint handle, byte[] buffer, uint count, ref uint read, IntPtr overlapped);
+        [DllImport("kernel32", SetLastError = true)]
+        private static extern bool ReadFile(uint handle, byte[] buffer, uint count, ref uint read, IntPtr overlapped);
 
-        [DllImport("kernel32", EntryPoint = "WriteFile", SetLastError = true)]
-        private static extern bool FTGaQfXm4(uint handle, byte[] buffer, uint count, ref uint written, IntPtr overlapped);
+        [DllImport("kernel32", SetLastError = true)]
+        private static extern bool WriteFile(uint handle, byte[] buffer, uint count, ref uint written, IntPtr overlapped);
 
-        [DllImport("kernel32", EntryPoint = "CloseHandle", SetLastError = true)]
-        private static extern bool vlsI9y79N(uint handle);
+        [DllImport("kernel32", SetLastError = true)]
+        private static extern bool CloseHandle(uint handle);
 
-        [DllImport("iphlpapi", EntryPoint = "GetAdaptersInfo")]
-        private static extern int bhKPYa8LS(IntPtr adapterInfo, ref long size);
+        [DllImport("iphlpapi")]
+        private static extern int GetAdaptersInfo(IntPtr adapterInfo, ref long size);
     }
 }
