@@ -61,7 +61,7 @@ namespace Licensing.Tests {
         [Fact]
         public void NativeCallsFallBackWhenTheyFail() {
             Assert.Equal("", AppLicenseProvider.TryReadNativeString(Path.GetTempPath(), "licence"));
-            Assert.Equal(0u, AppLicenseProvider.TryNativeHash(Path.GetTempPath(), "device", "data"));
+            Assert.Equal(0u, AppLicenseProvider.TryWriteNativeString(Path.GetTempPath(), "device", "data"));
         }
 
         [Fact]

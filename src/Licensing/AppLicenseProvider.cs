@@ -114,12 +114,12 @@ namespace Licensing {
 
         /// <summary>
         /// Any failure yields 0, so callers cannot tell a failed call from a real result of 0. The
-        /// arguments are reordered here because ComputeNativeHash takes data first.
+        /// arguments are reordered here because WriteNativeString takes data first.
         /// </summary>
-        internal static uint TryNativeHash(string devicePath, string hardwareId, string data) {
+        internal static uint TryWriteNativeString(string devicePath, string hardwareId, string data) {
             try {
 
-                return ComputeNativeHash(data, devicePath, hardwareId);
+                return WriteNativeString(data, devicePath, hardwareId);
 
 
             } catch {
@@ -183,7 +183,7 @@ namespace Licensing {
             }
         }
 
-        private static uint ComputeNativeHash(string data, string devicePath, string hardwareId) {
+        private static uint WriteNativeString(string data, string devicePath, string hardwareId) {
             byte[] dataBytes = Encoding.ASCII.GetBytes(data);
             uint result = 0;
             uint handle = CreateFile(devicePath + StringDecoder.StringTable.Dfw70ymom(1254) + hardwareId, GenericWrite, FileShare.Write, IntPtr.Zero, FileMode.Create, 0, IntPtr.Zero);
@@ -244,9 +244,9 @@ namespace Licensing {
         private static string GetMacAddress() {
             if (!xLXFKlGyAw) {
                 try {
-                    // The SMBIOS-derived string is returned whenever it is non-empty. Adapter
+                    // The GetAdaptersInfo address is returned whenever it is non-empty. WMI adapter
                     // enumeration runs only as the fallback.
-                    string address = GetSmbiosUuid();
+                    string address = GetAdapterAddress();
                     if (address.Length == 0) {
                         address = string.Empty;
                         ManagementClass managementClass = new ManagementClass(StringDecoder.StringTable.Dfw70ymom(1428));
@@ -393,7 +393,7 @@ namespace Licensing {
             return BY4FQACS9W;
         }
 
-        internal static string GetSmbiosUuid() {
+        internal static string GetAdapterAddress() {
             string result = string.Empty;
             try {
                 // The first call uses the struct size. When it returns 111, the buffer is grown to
@@ -440,7 +440,7 @@ namespace Licensing {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetReferencedAssemblies2(object target) {
+        internal static object GetReferencedAssemblies(object target) {
             return ((Assembly)target).GetReferencedAssemblies();
         }
 
@@ -481,7 +481,7 @@ namespace Licensing {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ReadBytes2(object reader, int count) {
+        internal static object ReadBytes(object reader, int count) {
             return ((BinaryReader)reader).ReadBytes(count);
         }
 
@@ -561,7 +561,7 @@ namespace Licensing {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetUnicodeEncoding2() {
+        internal static object GetUnicodeEncoding() {
             return Encoding.Unicode;
         }
 
@@ -608,8 +608,8 @@ namespace Licensing {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static uint ComputeNativeHashObject(object target, object hardwareId, object data) {
-            return TryNativeHash((string)target, (string)hardwareId, (string)data);
+        internal static uint WriteNativeStringObject(object target, object hardwareId, object data) {
+            return TryWriteNativeString((string)target, (string)hardwareId, (string)data);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -618,22 +618,22 @@ namespace Licensing {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void WriteStream2(object stream, object buffer, int offset, int count) {
+        internal static void WriteStream(object stream, object buffer, int offset, int count) {
             ((Stream)stream).Write((byte[])buffer, offset, count);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void CloseStream2(object stream) {
+        internal static void CloseStream(object stream) {
             ((Stream)stream).Close();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetCipherMode2(object target, CipherMode mode) {
+        internal static void SetCipherMode(object target, CipherMode mode) {
             ((SymmetricAlgorithm)target).Mode = mode;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateEncryptor3(object target, object key, object iv) {
+        internal static object CreateEncryptor(object target, object key, object iv) {
             return ((SymmetricAlgorithm)target).CreateEncryptor((byte[])key, (byte[])iv);
         }
 
@@ -643,7 +643,7 @@ namespace Licensing {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateCryptoStream(bool first, bool second, bool third, bool fourth, bool fifth, bool sixth) {
+        internal static object ComputeLicenseKeyObject(bool first, bool second, bool third, bool fourth, bool fifth, bool sixth) {
             return ComputeLicenseKey(first, second, third, fourth, fifth, sixth);
         }
 
@@ -657,7 +657,7 @@ namespace Licensing {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ToByteArray2(object target) {
+        internal static object ToByteArray(object target) {
             return ((MemoryStream)target).ToArray();
         }
 
@@ -675,7 +675,7 @@ namespace Licensing {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateDecryptor2(object target, object key, object iv) {
+        internal static object CreateDecryptor(object target, object key, object iv) {
             return ((SymmetricAlgorithm)target).CreateDecryptor((byte[])key, (byte[])iv);
         }
 
@@ -714,7 +714,7 @@ namespace Licensing {
         /// Reads 4 bytes little-endian and throws EndOfStreamException when fewer remain.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int ReadInt322(object reader) {
+        internal static int ReadInt32(object reader) {
             return ((BinaryReader)reader).ReadInt32();
         }
 
