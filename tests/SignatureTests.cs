@@ -18,8 +18,8 @@ namespace Licensing.Tests {
             using (RSA rsa = RSA.Create(1024)) {
                 byte[] signature = rsa.SignData(Data, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
                 RsaKey key = AppLicenseProvider.LoadRsaKey(rsa.ToXmlString(false));
-                Assert.True(key.UKC63LaY6(Data, SHA256.Create(), signature));
-                Assert.False(key.UKC63LaY6(Data, SHA256.Create(), Changed(signature)));
+                Assert.True(key.VerifyData(Data, SHA256.Create(), signature));
+                Assert.False(key.VerifyData(Data, SHA256.Create(), Changed(signature)));
             }
         }
 

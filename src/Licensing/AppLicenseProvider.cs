@@ -147,7 +147,7 @@ namespace Licensing {
         }
 
         internal static bool VerifySignature(RsaKey key, byte[] data, byte[] signature) {
-            return key.UKC63LaY6(data, HashAlgorithm.Create(StringDecoder.StringTable.Dfw70ymom(1238)), signature);
+            return key.VerifyData(data, HashAlgorithm.Create(StringDecoder.StringTable.Dfw70ymom(1238)), signature);
         }
 
         /// <summary>
@@ -522,7 +522,7 @@ namespace Licensing {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool VerifySignatureData(object target, object name, object data, object signature) {
-            return ((ProbeState)target).QKsjH7QWv((string)name, (byte[])data, (byte[])signature);
+            return ((ProbeState)target).VerifyData((string)name, (byte[])data, (byte[])signature);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -594,7 +594,7 @@ namespace Licensing {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ComputeSignature(object target, object data, object keyData) {
-            return ((ProbeState)target).cKNSElyVO((byte[])data, (byte[])keyData);
+            return ((ProbeState)target).SignData((byte[])data, (byte[])keyData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -702,12 +702,12 @@ namespace Licensing {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool VerifyChecksum(object target, object signature) {
-            return ((ChecksumVerifier)target).QKsjH7QWv((byte[])signature);
+            return ((ChecksumVerifier)target).VerifyChecksum((byte[])signature);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool ComputeChecksum(object target, object data) {
-            return ((ChecksumVerifier)target).Dfw70ymom((byte[])data);
+            return ((ChecksumVerifier)target).ComputeChecksum((byte[])data);
         }
 
         /// <summary>

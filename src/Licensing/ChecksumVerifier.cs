@@ -7,12 +7,12 @@ namespace Licensing {
     internal class ChecksumVerifier {
         private byte[] checksum;
 
-        internal bool Dfw70ymom(byte[] data) {
+        internal bool ComputeChecksum(byte[] data) {
             checksum = SHA256.HashData(data);
             return true;
         }
 
-        internal bool QKsjH7QWv(byte[] signature) {
+        internal bool VerifyChecksum(byte[] signature) {
             return CryptographicOperations.FixedTimeEquals(checksum, signature);
         }
     }

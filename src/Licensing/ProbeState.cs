@@ -10,7 +10,7 @@ namespace Licensing {
         /// <summary>
         /// Takes the PKCS#1 private key and returns its SHA-256 signature of the data.
         /// </summary>
-        internal object cKNSElyVO(byte[] data, byte[] key) {
+        internal byte[] SignData(byte[] data, byte[] key) {
             rsa.ImportRSAPrivateKey(key, out _);
             return rsa.SignData(data, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
         }
@@ -18,7 +18,7 @@ namespace Licensing {
         /// <summary>
         /// Checks a signature of the data made with the key taken and the hash named.
         /// </summary>
-        internal bool QKsjH7QWv(string name, byte[] data, byte[] signature) {
+        internal bool VerifyData(string name, byte[] data, byte[] signature) {
             return rsa.VerifyData(data, signature, new HashAlgorithmName(name), RSASignaturePadding.Pkcs1);
         }
     }

@@ -11,7 +11,7 @@ namespace Licensing {
             rsa.FromXmlString(xml);
         }
 
-        internal bool UKC63LaY6(byte[] data, HashAlgorithm hash, byte[] signature) {
+        internal bool VerifyData(byte[] data, HashAlgorithm hash, byte[] signature) {
             return rsa.VerifyData(data, hash, signature);
         }
     }
