@@ -158,8 +158,7 @@ namespace Licensing {
             byte[] buffer;
             using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read)) {
                 int offset = 0;
-                long length = fs.Length;
-                int remaining = (int)length;
+                int remaining = (int)fs.Length;
                 buffer = new byte[remaining];
                 int read;
                 for (; remaining > 0; offset += read, remaining -= read) read = fs.Read(buffer, offset, remaining);
@@ -177,7 +176,7 @@ namespace Licensing {
                 uint bytesRead = 0;
                 ReadFile(handle, buffer, size, ref bytesRead, IntPtr.Zero);
                 CloseHandle(handle);
-                return System.Text.Encoding.ASCII.GetString(buffer, 0, buffer.Length);
+                return Encoding.ASCII.GetString(buffer);
             } else {
                 throw new Exception(devicePath);
             }
@@ -406,11 +405,10 @@ namespace Licensing {
                     status = GetAdaptersInfo(buffer, ref size);
                 }
                 if (status == 0) {
-                    IntPtr current = buffer;
-                    FirmwareTableBuffer table = (FirmwareTableBuffer)Marshal.PtrToStructure(current, typeof(FirmwareTableBuffer));
+                    FirmwareTableBuffer table = Marshal.PtrToStructure<FirmwareTableBuffer>(buffer);
                     // Appends one formatted piece for each of the table.Size bytes in Reserved.
                     // The buffer is freed on both status branches.
-                    for (int index = 0; index < (uint)table.Size; index++) result += table.Reserved[index].ToString(StringDecoder.StringTable.Dfw70ymom(2100));
+                    for (int index = 0; index < table.Size; index++) result += table.Reserved[index].ToString(StringDecoder.StringTable.Dfw70ymom(2100));
                     Marshal.FreeHGlobal(buffer);
                 } else Marshal.FreeHGlobal(buffer);
             } catch {
